@@ -42,7 +42,7 @@ public class CardUI : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDragHa
             cardImage.sprite = null;
             return;
         }
-        cardName.text = card.name;
+        cardName.text = card.Name;
         cardDescription.text = card.Description;
         cardSubtitle.text = card.Subtitle;
         cardImage.sprite = card.image;
