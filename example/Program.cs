@@ -1,6 +1,7 @@
 // The start, the host's part that Unity's editor and scene files would do: it makes the card and project
 // assets, builds the Menu, Game, Win and Lose scenes in code, and plays them from typed commands.
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using TMPro;
 using UnityEngine;
@@ -12,16 +13,16 @@ public static class Program
 {
     public static readonly List<Card> deck = new List<Card>
     {
-        NewCard<Card>("Concept Art", "Find the look", "Art +2", Effect(Art, 2)),
-        NewCard<Card>("Asset Crunch", "Models by the dozen", "Art +3, 1 bug", Effect(Art, 3), Effect(Bugs, 1)),
-        NewCard<Card>("Polish Pass", "Make it shine", "Art +1, Design +1", Effect(Art, 1), Effect(Design, 1)),
-        NewCard<Card>("Level Blockout", "Grey boxes everywhere", "Design +2", Effect(Design, 2)),
-        NewCard<Card>("Scope Creep", "Just one more feature", "Design +3, Art -1", Effect(Design, 3), Effect(Art, -1)),
-        NewCard<Card>("Playtest", "Watch them struggle", "Design +1, Programming +1", Effect(Design, 1), Effect(Programming, 1)),
-        NewCard<Card>("Core Loop", "Jump, shoot, repeat", "Programming +2", Effect(Programming, 2)),
-        NewCard<Card>("Quick Hack", "It works on my machine", "Programming +3, 2 bugs", Effect(Programming, 3), Effect(Bugs, 2)),
-        NewCard<Card>("Refactor", "Tidy the engine", "Programming +2, Design -1", Effect(Programming, 2), Effect(Design, -1)),
-        NewCard<Card>("Game Jam", "48 hours, no sleep", "Art, Design and Programming +1, 1 bug", Effect(Art, 1), Effect(Design, 1), Effect(Programming, 1), Effect(Bugs, 1)),
+        NewCard<Card>("Concept Art", "Find the look", "Art +2", (Art, 2)),
+        NewCard<Card>("Asset Crunch", "Models by the dozen", "Art +3, 1 bug", (Art, 3), (Bugs, 1)),
+        NewCard<Card>("Polish Pass", "Make it shine", "Art +1, Design +1", (Art, 1), (Design, 1)),
+        NewCard<Card>("Level Blockout", "Grey boxes everywhere", "Design +2", (Design, 2)),
+        NewCard<Card>("Scope Creep", "Just one more feature", "Design +3, Art -1", (Design, 3), (Art, -1)),
+        NewCard<Card>("Playtest", "Watch them struggle", "Design +1, Programming +1", (Design, 1), (Programming, 1)),
+        NewCard<Card>("Core Loop", "Jump, shoot, repeat", "Programming +2", (Programming, 2)),
+        NewCard<Card>("Quick Hack", "It works on my machine", "Programming +3, 2 bugs", (Programming, 3), (Bugs, 2)),
+        NewCard<Card>("Refactor", "Tidy the engine", "Programming +2, Design -1", (Programming, 2), (Design, -1)),
+        NewCard<Card>("Game Jam", "48 hours, no sleep", "Art, Design and Programming +1, 1 bug", (Art, 1), (Design, 1), (Programming, 1), (Bugs, 1)),
     };
 
     static readonly Card[] events =
@@ -73,52 +74,36 @@ public static class Program
     static void BuildGame()
     {
         new GameObject("MainMenu").AddComponent<MainMenu>();
-
         var prefabs = new GameObject("Prefabs");
         prefabs.SetActive(false);
         GameObject card = Panel("Card", prefabs.transform, 0, 0, 120, 100);
-        CardUI cardUI = card.AddComponent<CardUI>();
-        Set(cardUI, "cardName", Text("Name", card.transform));
-        Set(cardUI, "cardDescription", Text("Description", card.transform));
-        Set(cardUI, "cardSubtitle", Text("Subtitle", card.transform));
-        Set(cardUI, "cardImage", Panel("Picture", card.transform, 0, 0).GetComponent<Image>());
+        Set(card.AddComponent<CardUI>(), ("cardName", Text("Name", card.transform)), ("cardDescription", Text("Description", card.transform)),
+            ("cardSubtitle", Text("Subtitle", card.transform)), ("cardImage", Panel("Picture", card.transform, 0, 0).GetComponent<Image>()));
         GameObject tier = Panel("Tier", prefabs.transform, 0, 0);
-
         GameObject hand = Panel("Hand", null, 100, 60);
-        Set(hand.AddComponent<Hand>(), "defaultCard", card);
+        Set(hand.AddComponent<Hand>(), ("defaultCard", card));
         hand.AddComponent<HorizontalLayoutGroup>().spacing = 20;
-        Set(new GameObject("Deck").AddComponent<Deck>(), "cardsInDeck", deck);
-
+        Set(new GameObject("Deck").AddComponent<Deck>(), ("cardsInDeck", deck));
         foreach (Criteria barType in new[] { Art, Design, Programming })
         {
             ProgressBar bar = Panel(barType.ToString(), null, 720 + 80 * (int)barType, 300).AddComponent<ProgressBar>();
-            bar.barType = barType;
-            bar.text = Text("Count", bar.transform);
-            bar.baseColor = Color.grey;
-            bar.fillColor = Color.green;
-            bar.bugColor = Color.red;
-            bar.lineFillerPrefab = tier;
+            (bar.barType, bar.text, bar.lineFillerPrefab) = (barType, Text("Count", bar.transform), tier);
+            (bar.baseColor, bar.fillColor, bar.bugColor) = (Color.grey, Color.green, Color.red);
         }
 
         CardUI[] slots = { Slot("Slot1", card, 240, CardLocation.Active), Slot("Slot2", card, 380, CardLocation.Active), Slot("Slot3", card, 520, CardLocation.Active) };
-        // No size, so that nothing is dropped on it.
         CardUI eventSlot = Slot("EventSlot", card, 100, CardLocation.Discard);
+        // No size, so that nothing is dropped on it.
         eventSlot.transform.size = Vector3.zero;
         eventSlot.gameObject.SetActive(false);
 
         ProjectUI activeProject = ProjectPanel("Project", null, 880, 620, 0);
         activeProject.project = projects[0];
-
         GameObject turns = Panel("TurnManager", null, 880, 420);
         TurnManager turnManager = turns.AddComponent<TurnManager>();
-        Set(turnManager, "activeProjectUI", activeProject);
-        Set(turnManager, "currentTurnField", Text("Turn", turns.transform));
-        Set(turnManager, "turnsRemainingField", Text("UntilEvent", turns.transform));
-        Set(turnManager, "eventSlot", eventSlot);
-        turnManager.cardSlots = slots;
-        turnManager.eventCards = events;
+        (turnManager.cardSlots, turnManager.eventCards) = (slots, events);
         NewButton("Submit", 880, 150, "SUBMIT", turnManager.SubmitTurn);
-        Set(turnManager, "refreshRemainingField", NewButton("RecycleCards", 880, 60, "2", turnManager.RecycleCards));
+        TextMeshProUGUI recycles = NewButton("RecycleCards", 880, 60, "2", turnManager.RecycleCards);
 
         // Last, so that it covers the rest while it shows.
         GameObject selection = Panel("ProjectSelection", null, 500, 350, 1000, 700);
@@ -128,22 +113,20 @@ public static class Program
             options[i] = ProjectPanel("Option" + (i + 1), selection.transform, 200 + 300 * i, 350, 260).gameObject;
             options[i].AddComponent<Button>().onClick.AddListener(() => selection.SetActive(false));
         }
-        ProjectSelection projectSelection = selection.AddComponent<ProjectSelection>();
-        Set(projectSelection, "options", options);
-        Set(projectSelection, "selectedCard", activeProject);
-        Set(projectSelection, "gamesToChooseFrom", new List<Project>(projects));
+        Set(selection.AddComponent<ProjectSelection>(), ("options", options), ("selectedCard", activeProject), ("gamesToChooseFrom", projects.ToList()));
         selection.SetActive(false);
-        Set(turnManager, "selectionScreen", selection);
+        Set(turnManager, ("activeProjectUI", activeProject), ("currentTurnField", Text("Turn", turns.transform)),
+            ("turnsRemainingField", Text("UntilEvent", turns.transform)),
+            ("refreshRemainingField", recycles), ("selectionScreen", selection), ("eventSlot", eventSlot));
     }
 
     static CardUI Slot(string name, GameObject prefab, float x, CardLocation location)
     {
-        GameObject slot = GameObject.Instantiate(prefab, null);
-        slot.name = name;
+        CardUI slot = GameObject.Instantiate(prefab, null).GetComponent<CardUI>();
+        slot.gameObject.name = name;
         slot.transform.position = new Vector3(x, 500, 0);
-        CardUI cardUI = slot.GetComponent<CardUI>();
-        cardUI.cardLocation = location;
-        return cardUI;
+        slot.cardLocation = location;
+        return slot;
     }
 
     static ProjectUI ProjectPanel(string name, Transform parent, float x, float y, float width)
@@ -151,14 +134,12 @@ public static class Program
         GameObject panel = Panel(name, parent, x, y, width, width * 1.5f);
         ProjectUI projectUI = panel.AddComponent<ProjectUI>();
         foreach (string field in new[] { "title", "subtitle", "coding", "art", "design", "deadline" })
-        {
-            Set(projectUI, field + "TextField", Text(field + "Text", panel.transform));
-        }
-        Set(projectUI, "image", Panel("Picture", panel.transform, x, y).GetComponent<Image>());
+            Set(projectUI, (field + "TextField", Text(field + "Text", panel.transform)));
+        Set(projectUI, ("image", Panel("Picture", panel.transform, x, y).GetComponent<Image>()));
         return projectUI;
     }
 
-    // Its label's text.
+    // Returns its label.
     static TextMeshProUGUI NewButton(string name, float x, float y, string label, System.Action onClick)
     {
         GameObject button = Panel(name, null, x, y, 160, 60);
@@ -187,36 +168,26 @@ public static class Program
         return field;
     }
 
-    // As the inspector sets a serialised field, private ones too.
-    static void Set(object target, string field, object value)
+    // Sets serialised fields as the inspector does, private ones too.
+    static void Set(object target, params (string, object)[] fields)
     {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+        foreach ((string field, object value) in fields)
+            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
     }
 
-    static Effect Effect(Criteria barToAffect, int effectValue)
-    {
-        return new Effect { barToAffect = barToAffect, effectValue = effectValue };
-    }
-
-    static T NewCard<T>(string name, string subtitle, string description, params Effect[] effects) where T : Card, new()
+    static T NewCard<T>(string name, string subtitle, string description, params (Criteria, int)[] effects) where T : Card, new()
     {
         T card = ScriptableObject.CreateInstance<T>();
-        card.Name = name;
-        card.Subtitle = subtitle;
-        card.Description = description;
-        card.effects = effects;
+        (card.Name, card.Subtitle, card.Description) = (name, subtitle, description);
+        card.effects = effects.Select(effect => new Effect { barToAffect = effect.Item1, effectValue = effect.Item2 }).ToArray();
         return card;
     }
 
     static Project NewProject(string name, string subtitle, int art, int design, int programming, int duration)
     {
         Project project = ScriptableObject.CreateInstance<Project>();
-        project.projectName = name;
-        project.subtitle = subtitle;
-        project.artRequired = art;
-        project.designRequired = design;
-        project.programmingRequired = programming;
-        project.projectDuration = duration;
+        (project.projectName, project.subtitle, project.projectDuration) = (name, subtitle, duration);
+        (project.artRequired, project.designRequired, project.programmingRequired) = (art, design, programming);
         return project;
     }
 }
