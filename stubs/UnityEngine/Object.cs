@@ -25,7 +25,7 @@ namespace UnityEngine
             GameObject copy = Copy(original, parent, copies);
             copy.name = original.name + "(Clone)";
             // Fields that pointed into the original hierarchy point at the copy.
-            foreach (Object part in copies.Values)
+            foreach (Component part in copies.Values.OfType<Component>())
             {
                 for (Type type = part.GetType(); type != typeof(Object); type = type.BaseType)
                 {

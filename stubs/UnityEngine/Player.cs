@@ -51,20 +51,20 @@ namespace UnityEngine
             }
             else
             {
-                string missing = words.Skip(1).FirstOrDefault(name => Find(name) == null);
-                if (missing != null)
+                GameObject[] named = words.Skip(1).Select(Find).ToArray();
+                int missing = Array.FindIndex(named, found => found == null);
+                if (missing >= 0)
                 {
-                    return $"no active object: {missing}";
+                    return $"no active object: {words[missing + 1]}";
                 }
-                GameObject target = Find(words[1]);
-                Input.mousePosition = target.transform.position;
+                Input.mousePosition = named[0].transform.position;
                 if (verb == "click")
                 {
                     Click();
                 }
                 else if (verb == "drag")
                 {
-                    Drag(target, Find(words[2]).transform.position);
+                    Drag(named[0], named[1].transform.position);
                 }
             }
             Frames(30);
