@@ -91,8 +91,6 @@ public class ProgressBar : MonoBehaviour
             if (barTiers[currentTier].color == fillColor)
             {
                 
-                // Queues a loss that is applied after this loop as part of totalProgressToAdd.
-                AddProgress(-1);
                 completeTiers--;
             }
             barTiers[currentTier].color = bugColor;
@@ -134,7 +132,7 @@ public class ProgressBar : MonoBehaviour
             completeTiers += totalProgressToAdd;
 
         }
-        // Keeps the count between 0 and tiers after bug losses and negative totals.
+        // Keeps the count between 0 and tiers after negative totals.
         completeTiers = Mathf.Clamp(completeTiers, 0, tiers);
 
         text.text = completeTiers.ToString();

@@ -23,7 +23,7 @@ public class RecreationalDay : Card
             {
                 foreach (var effect in slot.card.effects)
                 {
-                    if(effect.effectValue < 0)
+                    if(effect.effectValue < 0 && effect.barToAffect != Criteria.Bugs)
                     {
                         // Refunds negatives: an Art -2 in a slot gives Art +2 here, cancelling it
                         // when the slot card plays.

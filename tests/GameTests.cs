@@ -272,12 +272,11 @@ public class GameTests
         bar.AddProgress(5);
         bar.ApplyEffects();
         Assert.True(bar.CheckCompletion());
-        // A bug on a filled tier loses its progress.
+        // A bug on a filled tier loses that tier's progress, and no more.
         bar.totalBugsToAdd = 1;
         bar.ApplyEffects();
-        Assert.Equal("red", Colours(bar)[2]);
-        Assert.InRange(bar.completeTiers, 0, 2);
-        Assert.Equal(bar.completeTiers, Colours(bar).Count(colour => colour == "green"));
+        Assert.Equal(new[] { "green", "green", "red" }, Colours(bar));
+        Assert.Equal(2, bar.completeTiers);
         // A negative total empties the tiers below completeTiers, and the count stops at 0.
         bar.ResetBar(5);
         bar.AddProgress(4);
@@ -350,7 +349,7 @@ public class GameTests
         Pick();
         Card.bars[Art].AddProgress(2);
         Card.bars[Art].ApplyEffects();
-        Slot(1, (Art, -2), (Design, 1));
+        Slot(1, (Art, -2), (Design, 1), (Bugs, -1));
         Event<RecreationalDay>().PlayCard();
         Do("click Submit");
         Assert.Equal(new[] { 2, 1, 0 }, Complete());
