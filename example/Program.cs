@@ -175,7 +175,7 @@ public static class Program
             target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
     }
 
-    static T NewCard<T>(string name, string subtitle, string description, params (Criteria, int)[] effects) where T : Card, new()
+    public static T NewCard<T>(string name, string subtitle, string description, params (Criteria, int)[] effects) where T : Card, new()
     {
         T card = ScriptableObject.CreateInstance<T>();
         (card.Name, card.Subtitle, card.Description) = (name, subtitle, description);

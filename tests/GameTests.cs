@@ -47,9 +47,7 @@ public class GameTests
 
     static void Slot(int n, params (Criteria, int)[] effects)
     {
-        Card card = ScriptableObject.CreateInstance<Card>();
-        card.effects = effects.Select(effect => new Effect { barToAffect = effect.Item1, effectValue = effect.Item2 }).ToArray();
-        Find<CardUI>("Slot" + n).card = card;
+        Find<CardUI>("Slot" + n).card = Program.NewCard<Card>("", "", "", effects);
     }
 
     // Runs the start on the input; returns what it printed.
